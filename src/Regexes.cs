@@ -1,0 +1,10 @@
+using System.Text.RegularExpressions;
+
+namespace RenlaRix.WPF
+{
+    public static class Regexes
+    {
+        public static Regex UnsignerNumber = new(@"[1-9]\d*", RegexOptions.Compiled);
+        public static Regex NonDigitChar = new(@"[^\d]", RegexOptions.Compiled);
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows.Controls;
+using Hardcodet.Wpf.TaskbarNotification;
+using RenlaRix.WPF.Properties;
+
+namespace RenlaRix.WPF
+{
+    /// <summary>
+    /// Interaction logic for Taskbar.xaml
+    /// </summary>
+    public partial class Taskbar : TaskbarIcon
+    {
+        public Taskbar()
+        {
+            InitializeComponent();
+        }
+    }
+}
