@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using RenlaRix.WPF.Properties;
 
 namespace RenlaRix.WPF

@@ -28,6 +28,7 @@ namespace RenlaRix.WPF.Views
 
             Hide();
             ResizeWindow();
+            Opacity = Settings.Default.MeasureWindowOpacity / 100;
 
             App.MeasurementWidgetWindow = this;
         }
@@ -40,6 +41,9 @@ namespace RenlaRix.WPF.Views
             
             if (e.PropertyName == nameof(Settings.Default.MeasureWindowWidth))
                 ResizeWindow();
+
+            if (e.PropertyName == nameof(Settings.Default.MeasureWindowOpacity))
+                Opacity = Settings.Default.MeasureWindowOpacity / 100;
         }
 
         public void ShowHide()

@@ -18,7 +18,7 @@ namespace RenlaRix.WPF.XamlObjects
 
         private void CustomDataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            SelectedIndexList = new List<int>();
+            SelectedIndexList = new ArrayList(SelectedItems);
         }
 
         public IList SelectedIndexList

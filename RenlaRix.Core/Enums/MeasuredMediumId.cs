@@ -1,0 +1,11 @@
+namespace RenlaRix.Core.Enums;
+
+public enum MeasuredMediumId
+{
+    Unknown = 0,
+    AirTemperature,
+    OutdoorTemperature,
+    CabinetTemperature,
+    LiquidTemperature,
+    Humidity
+}

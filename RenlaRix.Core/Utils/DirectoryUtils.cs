@@ -1,0 +1,10 @@
+namespace RenlaRix.Core.Utils;
+
+public static class DirectoryUtils
+{
+    public static void EnsureDirectory(string path)
+    {
+        if (!Directory.Exists(path))
+            Directory.CreateDirectory(path);
+    }
+}

@@ -1,0 +1,7 @@
+using MvvmDialogs;
+
+namespace RenlaRix.WPF.Dialogs;
+
+public interface IDialog : IModalDialogViewModel
+{
+}

@@ -1,0 +1,9 @@
+namespace RenlaRix.WPF.Dialogs.Views;
+
+public partial class MessageDialogView
+{
+    public MessageDialogView()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,9 @@
+namespace RenlaRix.WPF.Enums;
+
+public enum MoveCommandDirections
+{
+    Up,
+    Down,
+    Top,
+    Bottom
+}

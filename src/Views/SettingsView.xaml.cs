@@ -1,0 +1,9 @@
+namespace RenlaRix.WPF.Views;
+
+public partial class SettingsView
+{
+    public SettingsView()
+    {
+        InitializeComponent();
+    }
+}
