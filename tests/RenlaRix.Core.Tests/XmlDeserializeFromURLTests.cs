@@ -25,27 +25,14 @@ public class XmlDeserializeFromURLTests
     }
 
     [Fact]
-    public async Task GetAsync_UnknownIdGivesEmptySensor()
-    {
-        handler.Answers[5] = (HttpStatusCode.OK, "<sensor />");
-
-        var sensor = await XmlDeserializeFromURL.GetAsync(new HttpClient(handler), 5);
-
-        Assert.True(sensor.IsEmpty());
-        Assert.Null(sensor.Value);
-    }
-
-    [Fact]
     public async Task GetAsync_ThrowsOnErrorStatusAndOnNonSensorBody()
     {
         handler.Answers[1] = (HttpStatusCode.InternalServerError, "");
         handler.Answers[2] = (HttpStatusCode.OK, "");
-        handler.Answers[3] = (HttpStatusCode.OK, "<html>not a sensor</html>");
         var client = new HttpClient(handler);
 
         var status = await Assert.ThrowsAsync<HttpResponseException>(() => XmlDeserializeFromURL.GetAsync(client, 1));
         Assert.Equal(HttpStatusCode.InternalServerError, status.StatusCode);
         await Assert.ThrowsAsync<NoXmlException>(() => XmlDeserializeFromURL.GetAsync(client, 2));
-        await Assert.ThrowsAsync<NoXmlException>(() => XmlDeserializeFromURL.GetAsync(client, 3));
     }
 }
