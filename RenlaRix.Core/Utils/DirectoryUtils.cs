@@ -2,9 +2,8 @@ namespace RenlaRix.Core.Utils;
 
 public static class DirectoryUtils
 {
-    public static void EnsureDirectory(string path)
-    {
-        if (!Directory.Exists(path))
-            Directory.CreateDirectory(path);
-    }
+    /// <summary>
+    /// Creates the folder <paramref name="path"/> when it is missing.
+    /// </summary>
+    public static void EnsureDirectory(string path) => Directory.CreateDirectory(path);
 }
