@@ -219,7 +219,7 @@ namespace RenlaRix.WPF.ViewModels
                             goto case MoveCommandDirections.Bottom;
 
                     case MoveCommandDirections.Top:
-                        newIndex = 0;
+                        newIndex = sortingStart;
                         sortingStart++;
                         break;
 
