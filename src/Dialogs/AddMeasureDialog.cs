@@ -17,7 +17,7 @@ internal static class AddMeasureDialog
         ConfirmSensor
     }
 
-    public static async Task Run(ObservableObject ownerViewModel, IdList IdList, Action? idListChangedCallback = null)
+    public static async Task Run(ObservableObject ownerViewModel, IdList idList, Action? idListChangedCallback = null)
     {
         var working = true;
 
@@ -61,17 +61,17 @@ internal static class AddMeasureDialog
                     {
                         if (ex is HttpRequestException)
                         {
-                            var ex2 = ex as Exception;
+                            var inner = ex;
 
-                            while (ex2 is not null)
+                            while (inner is not null)
                             {
-                                ex2 = ex2.InnerException;
+                                inner = inner.InnerException;
 
-                                if (ex2 is SocketException)
+                                if (inner is SocketException)
                                     break;
                             }
 
-                            if (ex2 is not SocketException exSocket ||
+                            if (inner is not SocketException exSocket ||
                                 (exSocket.SocketErrorCode != SocketError.HostNotFound &&
                                 exSocket.SocketErrorCode != SocketError.TimedOut))
                                 throw;
@@ -121,8 +121,8 @@ internal static class AddMeasureDialog
                     break;
 
                 case AddMeasurementStates.AddId:
-                    IdList.Add(id);
-                    IdList.Save();
+                    idList.Add(id);
+                    idList.Save();
 
                     idListChangedCallback?.Invoke();
                     working = false;
