@@ -138,15 +138,15 @@ namespace RenlaRix.WPF.ViewModels
         /// <returns></returns>
         private List<int> GetSelectedIndexes()
         {
-            var index = new List<int>(SelectedItemsCount);
+            var indexes = new List<int>(SelectedItemsCount);
             if (SelectedItems != null)
             {
                 foreach (var data in SelectedItems)
                 {
-                    index.Add(SensorList.IndexOf((SensorData)data));
+                    indexes.Add(SensorList.IndexOf((SensorData)data));
                 }
             }
-            return index;
+            return indexes;
         }
 
         /// <summary>
@@ -167,27 +167,26 @@ namespace RenlaRix.WPF.ViewModels
         /// <summary>
         /// Moves the selected measurements in the given direction.
         /// </summary>
-        private Task MoveMeasurement(MoveCommandDirections directions)
+        private Task MoveMeasurement(MoveCommandDirections direction)
         {
             int sortingStart = 0;
             int sortingEnd = SensorList.Count - 1;
             int sortingBlockSize = SelectedItemsCount;
 
-            List<int> selectedIndexesNew;
+            List<int> indexes;
 
             if (SelectedItemsCount != 1)
             {
-                selectedIndexesNew = GetSelectedIndexes();
+                indexes = GetSelectedIndexes();
             }
             else
             {
-                selectedIndexesNew = new List<int>();
-                selectedIndexesNew.Add(SelectedIndex);
+                indexes = new List<int>();
+                indexes.Add(SelectedIndex);
             }
 
-            List<int> indexes = selectedIndexesNew;
-            var newSelectedIndex = new List<int>();
-            switch (directions)
+            var newSelectedIndexes = new List<int>();
+            switch (direction)
             {
                 case MoveCommandDirections.Top:
                 case MoveCommandDirections.Up:
@@ -202,7 +201,7 @@ namespace RenlaRix.WPF.ViewModels
             foreach (var oldIndex in indexes)
             {
                 int newIndex = oldIndex;
-                switch (directions)
+                switch (direction)
                 {
                     case MoveCommandDirections.Up:
                         newIndex--;
@@ -229,15 +228,15 @@ namespace RenlaRix.WPF.ViewModels
                         break;
 
                     default:
-                        throw new ArgumentOutOfRangeException(nameof(directions));
+                        throw new ArgumentOutOfRangeException(nameof(direction));
                 }
                 MoveAndPersist(oldIndex, newIndex);
-                newSelectedIndex.Add(newIndex);
+                newSelectedIndexes.Add(newIndex);
             }
 
             if (sortingBlockSize == 1)
             {
-                SelectedIndex = newSelectedIndex[0];
+                SelectedIndex = newSelectedIndexes[0];
                 return Task.CompletedTask;
             }
             else
