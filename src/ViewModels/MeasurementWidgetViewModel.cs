@@ -16,11 +16,11 @@ using RenlaRix.WPF.Utils;
 namespace RenlaRix.WPF.ViewModels
 {
     /// <summary>
-    /// Represents a <see cref="ViewModel"/> for <see cref="MeasurementWidget"/>.
+    /// Represents a <see cref="ViewModel"/> for <see cref="Views.MeasurementWidgetWindow"/>.
     /// </summary>
     class MeasurementWidgetViewModel : ObservableObject
     {
-        private SensorDataService SensorDataService;
+        private SensorDataService sensorDataService;
         public static IdList IdList; //public - it is intended to be initialized only once during App start
         private SynchronizationContext uiContext;
 
@@ -65,18 +65,18 @@ namespace RenlaRix.WPF.ViewModels
         {
             uiContext = SynchronizationContext.Current;
             IdList = App.IdList;
-            SensorDataService = new SensorDataService(App.HttpClient);
-            SensorDataService.IdList = IdList.List;
-            SensorDataService.SynchronizationContext = uiContext;
-            SensorDataService.UpdateRefresh(RefreshInterval);
-            SensorDataService.EventRaised += OnServiceEventRaised;
+            sensorDataService = new SensorDataService(App.HttpClient);
+            sensorDataService.IdList = IdList.List;
+            sensorDataService.SynchronizationContext = uiContext;
+            sensorDataService.UpdateRefresh(RefreshInterval);
+            sensorDataService.EventRaised += OnServiceEventRaised;
             IdList.ListChanged += OnIdListChanged;
             Settings.Default.PropertyChanged += SettingsChanged;
 
             ForcedRefreshCommand = new AsyncRelayCommand(ForcedRefreshAsync);
             AddMeasureCommand = new AsyncRelayCommand(AddMeasureDialog);
 
-            SensorDataService.UpdateSensorList(true);
+            sensorDataService.UpdateSensorList(true);
         }
 
         private void OnServiceEventRaised(object sender, ServiceEventArgs e)
@@ -106,21 +106,21 @@ namespace RenlaRix.WPF.ViewModels
             }
         }
 
-        private void RemoveBadId(object sender, int e)
+        private void RemoveBadId(object sender, int id)
         {
-            App.IdList.Remove(e);
+            App.IdList.Remove(id);
         }
 
         private void OnIdListChanged(object sender, EventArgs e)
         {
-            SensorDataService.IdListChangedCallback(sender, IdList.List);
-            SensorDataService.UpdateSensorList(false);
+            sensorDataService.IdListChangedCallback(sender, IdList.List);
+            sensorDataService.UpdateSensorList(false);
             IdListHasItems = IdList.List.Count > 0;
         }
 
         private void ReloadMeasureList()
         {
-            var list = new List<SensorData>(SensorDataService.SensorList).Select(data => new SensorDataViewModel(data)).ToList();
+            var list = sensorDataService.SensorList.Select(data => new SensorDataViewModel(data)).ToList();
             MeasureViewModelList = list;
         }
 
@@ -130,18 +130,18 @@ namespace RenlaRix.WPF.ViewModels
 
             if (e.PropertyName == nameof(Settings.RefreshInterval))
             {
-                SensorDataService.UpdateRefresh(Settings.Default.RefreshInterval);
+                sensorDataService.UpdateRefresh(Settings.Default.RefreshInterval);
             }
         }
 
         private async Task ForcedRefreshAsync()
         {
-            await SensorDataService.UpdateSensorList(true);
+            await sensorDataService.UpdateSensorList(true);
         }
 
         private Task AddMeasureDialog()
         {
-            return Dialogs.AddMeasureDialog.Run(this, IdList, async () => await SensorDataService.UpdateSensorList(false));
+            return Dialogs.AddMeasureDialog.Run(this, IdList, async () => await sensorDataService.UpdateSensorList(false));
         }
     }
 }
