@@ -4,7 +4,7 @@ namespace RenlaRix.WPF
 {
     public static class Regexes
     {
-        public static Regex UnsignerNumber = new(@"[1-9]\d*", RegexOptions.Compiled);
+        public static Regex UnsignedNumber = new(@"[1-9]\d*", RegexOptions.Compiled);
         public static Regex NonDigitChar = new(@"[^\d]", RegexOptions.Compiled);
     }
 }

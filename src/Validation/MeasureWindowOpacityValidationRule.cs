@@ -5,7 +5,7 @@ using RenlaRix.WPF.Utils;
 namespace RenlaRix.WPF.Validation
 {
     /// <summary>
-    /// Checks <see cref="MeasurementWidget"/> opacity.
+    /// Checks <see cref="Views.MeasurementWidgetWindow"/> opacity.
     /// </summary>
     public class MeasureWindowOpacityValidationRule : ValidationRule
     {

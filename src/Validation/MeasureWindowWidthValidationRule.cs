@@ -6,7 +6,7 @@ using RenlaRix.WPF.Utils;
 namespace RenlaRix.WPF.Validation
 {
     /// <summary>
-    /// Checks <see cref="MeasurementWidget"/> width.
+    /// Checks <see cref="Views.MeasurementWidgetWindow"/> width.
     /// </summary>
     public class MeasureWindowWidthValidationRule : ValidationRule
     {
